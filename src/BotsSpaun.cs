@@ -56,9 +56,9 @@ public class BotsSpaun : MonoBehaviour
         // RemoveEnemy frees a slot.
         if (timer >= timeToSpaun && currentEnemySpawn < maxEnemySpawned)
         {
-            // The integer Random.Range excludes its upper bound, so the last entry of enemys is
-            // never spawned here.
-            int r = Random.Range(0, enemys.Length - 1);
+            // The integer Random.Range excludes its upper bound, so every entry of enemys can be
+            // spawned.
+            int r = Random.Range(0, enemys.Length);
 
             Spaun(enemys[r]);
             currentEnemySpawn++;

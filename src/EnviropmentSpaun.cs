@@ -136,8 +136,7 @@ public class EnviropmentSpaun : MonoBehaviour
 
     public void SpaunPickedObjects()
     {
-        
-        
+        Spaun(pickedObjs[Random.Range(0, pickedObjs.Length)]);
     }
 
     public void SpawnDaylyObjects()

@@ -18,17 +18,21 @@ namespace UnityEngine
         internal static int frameCount;
         static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
 
-        // A method of that name with no parameter, or with one that takes the value: as it is
-        // first, else a number for a number, a GameObject for one of its components.
+        // A method of that name on the type or a base below Behaviour, with no parameter, or with
+        // one that takes the value: as it is first, else a number for a number, a GameObject for
+        // one of its components.
         internal static MethodInfo Find(Type type, string name, object value)
         {
             var key = (type, name, value?.GetType());
             if (methods.TryGetValue(key, out MethodInfo m)) return m;
-            var candidates = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                .Where(x => x.Name == name && x.GetParameters().Length == (value == null ? 0 : 1)).ToList();
-            m = value == null ? candidates.FirstOrDefault()
-                : candidates.FirstOrDefault(x => x.GetParameters()[0].ParameterType.IsInstanceOfType(value))
-                ?? candidates.FirstOrDefault(x => Takes(x.GetParameters()[0].ParameterType, value));
+            for (Type t = type; m == null && t != typeof(MonoBehaviour) && t != typeof(Behaviour); t = t.BaseType)
+            {
+                var candidates = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Where(x => x.Name == name && x.GetParameters().Length == (value == null ? 0 : 1)).ToList();
+                m = value == null ? candidates.FirstOrDefault()
+                    : candidates.FirstOrDefault(x => x.GetParameters()[0].ParameterType.IsInstanceOfType(value))
+                    ?? candidates.FirstOrDefault(x => Takes(x.GetParameters()[0].ParameterType, value));
+            }
             return methods[key] = m;
         }
 
@@ -43,13 +47,8 @@ namespace UnityEngine
 
         internal static void Call(Behaviour b, string name, object value = null)
         {
-            for (Type t = b.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour); t = t.BaseType)
-            {
-                MethodInfo m = Find(t, name, value);
-                if (m == null) continue;
-                Invoke(b, m, value == null ? null : new[] { value });
-                return;
-            }
+            MethodInfo m = Find(b.GetType(), name, value);
+            if (m != null) Invoke(b, m, value == null ? null : new[] { value });
         }
 
         internal static bool Live(Behaviour b) => !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy;
@@ -81,10 +80,22 @@ namespace UnityEngine
                 if (b.enabled && b.gameObject.activeInHierarchy) Enable(b);
         }
 
-        static void Phase(string name)
+        static readonly string[] phases = { "Start", "FixedUpdate", "Update", "LateUpdate" };
+        static readonly Dictionary<Type, int> typePhases = new Dictionary<Type, int>();
+
+        // Which of the phases the behaviour's type has, found once a type.
+        static bool Has(Behaviour b, int phase)
+        {
+            Type t = b.GetType();
+            if (!typePhases.TryGetValue(t, out int found))
+                typePhases[t] = found = Enumerable.Range(0, phases.Length).Sum(i => Find(t, phases[i], null) != null ? 1 << i : 0);
+            return (found & (1 << phase)) != 0;
+        }
+
+        static void Phase(int phase)
         {
             foreach (Behaviour b in behaviours.ToArray())
-                if (Live(b) && b.started) Call(b, name);
+                if (Has(b, phase) && Live(b) && b.started) Call(b, phases[phase]);
         }
 
         internal static void Frame()
@@ -94,12 +105,12 @@ namespace UnityEngine
                 if (Live(b) && !b.started)
                 {
                     b.started = true;
-                    Call(b, "Start");
+                    if (Has(b, 0)) Call(b, "Start");
                 }
-            Phase("FixedUpdate");
+            Phase(1);
             Physics2D.Contacts();
-            Phase("Update");
-            Phase("LateUpdate");
+            Phase(2);
+            Phase(3);
             DestroyPending();
             if (SceneManager.pending >= 0) SceneManager.LoadScene(SceneManager.pending);
         }

@@ -17,9 +17,18 @@ namespace UnityEngine
 
         static string Path => Environment.GetEnvironmentVariable("PLAYERPREFS") ?? "playerprefs.txt";
 
-        static Dictionary<string, string> Values => values ??= File.Exists(Path)
-            ? File.ReadAllLines(Path).Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1))
-            : new Dictionary<string, string>();
+        static Dictionary<string, string> Values
+        {
+            get
+            {
+                if (values != null) return values;
+                values = new Dictionary<string, string>();
+                // A key written again further down (by hand) wins.
+                foreach (string l in File.Exists(Path) ? File.ReadAllLines(Path) : new string[0])
+                    if (l.Contains('=')) values[l.Substring(0, l.IndexOf('='))] = l.Substring(l.IndexOf('=') + 1);
+                return values;
+            }
+        }
 
         public static int GetInt(string key) => Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : 0;
         public static float GetFloat(string key) => Values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0;

@@ -75,7 +75,7 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized)
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)))
                         f.SetValue(to, Remap(f.GetValue(from), map));
         }
 
@@ -98,11 +98,11 @@ namespace UnityEngine
             if (obj is GameObject go && go != null) Engine.toDestroy.Add(go);
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {
             var found = new List<T>();
             foreach (GameObject go in Engine.objects.ToArray())
-                if (go.activeInHierarchy)
+                if (!go.destroyed && (includeInactive || go.activeInHierarchy))
                 {
                     if (go is T g) found.Add(g);
                     foreach (Component c in go.components)
@@ -167,21 +167,16 @@ namespace UnityEngine
         {
             foreach (Component c in components.ToArray())
             {
-                if (!(c is MonoBehaviour)) continue;
-                for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                MethodInfo m = c is MonoBehaviour ? Engine.Find(c.GetType(), methodName, value) : null;
+                if (m == null) continue;
+                object[] args = null;
+                if (value != null)
                 {
-                    MethodInfo m = Engine.Find(t, methodName, value);
-                    if (m == null) continue;
-                    object[] args = null;
-                    if (value != null)
-                    {
-                        Type p = m.GetParameters()[0].ParameterType;
-                        args = new[] { value is GameObject go && p != typeof(GameObject) ? go.transform.GetComponent(p)
-                            : p.IsInstanceOfType(value) ? value : Convert.ChangeType(value, p) };
-                    }
-                    Engine.Invoke(c, m, args);
-                    break;
+                    Type p = m.GetParameters()[0].ParameterType;
+                    args = new[] { value is GameObject go && p != typeof(GameObject) ? go.transform.GetComponent(p)
+                        : p.IsInstanceOfType(value) ? value : Convert.ChangeType(value, p) };
                 }
+                Engine.Invoke(c, m, args);
             }
         }
 

@@ -102,7 +102,7 @@ namespace UnityEngine
             Collider2D[] all = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToArray();
             var now = new HashSet<(int, int)>();
             var entered = new List<(Collider2D, Collider2D)>();
-            foreach (Collider2D a in all.Where(c => c.GetComponentInParent<Rigidbody2D>() != null))
+            foreach (Collider2D a in Object.FindObjectsOfType<Rigidbody2D>().SelectMany(r => r.GetComponentsInChildren<Collider2D>()).Where(c => c.enabled))
                 foreach (Collider2D b in all)
                 {
                     if (a == b || !(a.isTrigger || b.isTrigger) || !a.Overlaps(b.transform.position, b.Half)) continue;
