@@ -7,14 +7,14 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The start: does the engine's part. Builds the first scene, then reads commands until quit or
+/// The start: does the engine's part. Builds the main menu, then reads commands until quit or
 /// the end of input: wait SECONDS, send OBJECT METHOD [ARG], touch X Y, untouch, show, quit.
 /// </summary>
 public static class Program
 {
     public static void Main()
     {
-        Start(1);
+        Start(0);
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {

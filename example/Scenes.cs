@@ -10,7 +10,10 @@ public static class Scenes
 {
     public static void Build(int index)
     {
-        BuildLevel();
+        if (index == 0)
+            BuildMenu();
+        else
+            BuildLevel();
     }
 
     static GameObject Make(string name, Transform parent, float x = 0, float y = 0, float sx = 1, float sy = 1, string tag = null, int layer = 0)
@@ -107,6 +110,35 @@ public static class Scenes
         return go;
     }
 
+    // Panels: 0 the main menu, 1 the level list, 2 the loading panel. The panels' scripts are
+    // built before SelectMenu, so they start before it hides their panels.
+    static void BuildMenu()
+    {
+        Transform canvas = Make("Canvas", null).transform;
+        GameObject main = Ui<Image>("MainMenu", canvas).gameObject;
+        GameObject list = Ui<Image>("Levels", canvas).gameObject;
+        var events = list.AddComponent<ButtonEvents>();
+        var unlock = list.AddComponent<UnlockLevel>();
+        unlock.LockedSprite = Art("Locked");
+        unlock.UnlockedSprite = Art("Unlocked");
+        unlock.levels = new GameObject[3];
+        for (int i = 1; i <= 3; i++)
+        {
+            Image card = Ui<Image>("Level" + i, list.transform);
+            card.sprite = Art("Level" + i);
+            Ui<Button>("Lock" + i, card.transform).gameObject.AddComponent<Image>();
+            Ui<Button>("Continue" + i, card.transform);
+            Ui<Button>("NewGame" + i, card.transform);
+            unlock.levels[i - 1] = card.gameObject;
+        }
+        GameObject loading = Ui<Image>("Loading", canvas).gameObject;
+        events.loadLevel = loading.AddComponent<LoadLevel>();
+        events.loadLevel.LoadSlider = Ui<Slider>("LoadSlider", loading.transform);
+        events.selectMenu = Ui<SelectMenu>("SelectMenu", canvas);
+        events.selectMenu.Menus = new[] { main, list, loading };
+        Ui<EventSystem>("EventSystem", null);
+    }
+
     // Layers: 2 player, 8 ground, 10 enemies, 11 trees, 12 rocks, 13 built blocks.
     static void BuildLevel()
     {
@@ -172,6 +204,7 @@ public static class Scenes
         // The UI.
         Transform canvas = Make("Canvas", null).transform;
         dig.marker = Ui<Image>("Marker", canvas);
+        dig.marker.enabled = false;
         build.ImageBuildObject = Ui<Image>("BuildImage", canvas);
         build.TextCount = Ui<Text>("BuildCount", canvas);
         build.Enviropment = enviropment.transform;

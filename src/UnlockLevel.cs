@@ -41,10 +41,10 @@ public class UnlockLevel : MonoBehaviour
         for (int i = 0; i < countLevels-1; i++)
         {
             // Unlocks level i+1 when level i is unlocked and the player has at least 1000 exp
-            // saved for level i; exp keys count from 1, lock keys from 0.
-            if (PlayerPrefs.GetInt((i + 1).ToString() + "Exp") >= 1000 && PlayerPrefs.GetInt("levelLock" + i.ToString()) == 1)
+            // saved for level i; exp keys count from 1, lock indexes from 0.
+            if (PlayerPrefs.GetInt((i + 1).ToString() + "Exp") >= 1000 && isUnLock[i] && !isUnLock[i + 1])
             {
-                // Unlock toggles, so an already unlocked next level would be locked again.
+                // Unlock toggles, so it is only called for a level that is still locked.
                 Unlock(i + 1);
             }
         }

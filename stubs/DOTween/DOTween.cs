@@ -99,6 +99,12 @@ namespace DG.Tweening
                     }
                 }
             }
+
+            // The runner lives in the scene, so its tweens end with the scene.
+            private void OnDestroy()
+            {
+                active.Clear();
+            }
         }
     }
 
