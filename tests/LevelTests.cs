@@ -244,14 +244,21 @@ public class LevelTests : Level
         Assert.InRange(Math.Abs(enemies.GetChild(0).position.x - Player.position.x), 14.3f, 14.5f);
         Run("wait 3", "wait 6");
         Assert.Equal(2, enemies.childCount);
-        Assert.True(PlayerState.GetHealth() < 20);
-        Assert.NotEmpty(Clones("DamageText"));
 
-        // Every type can spawn, the last one included.
-        Program.Start(1);
+        // Every type can spawn, the last one included, and each one walks or flies up and strikes.
+        Cam<BotsSpaun>().maxEnemySpawned = 12;
         Cam<BotsSpaun>().timeToSpaun = 0.1f;
         Run("wait 1.5");
-        Assert.Equal(3, Cam<BotsSpaun>().PlaceToSpawn.Cast<Transform>().Select(e => e.GetComponent<EnemyController>().enemyType).Distinct().Count());
+        Assert.Equal(3, enemies.Cast<Transform>().Select(e => e.GetComponent<EnemyController>().enemyType).Distinct().Count());
+        for (int i = 0; i < 3; i++)
+        {
+            Program.Start(1);
+            NoEnemies();
+            Object.Instantiate(Cam<BotsSpaun>().enemys[i], new Vector3(3, -2, 0), Quaternion.identity, Cam<BotsSpaun>().PlaceToSpawn);
+            Run("wait 1.5");
+            Assert.True(PlayerState.GetHealth() < 20);
+            Assert.Equal("-1", Clones("DamageText")[0].GetComponent<TextMesh>().text);
+        }
     }
 
     [Fact]

@@ -86,7 +86,6 @@ namespace UnityEngine
         [NonSerialized] int nextFrame;
 
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 
         public void SetTrigger(string name)
         {
