@@ -184,6 +184,6 @@ namespace UnityEngine.EventSystems
     public class EventSystem : Behaviour
     {
         public static EventSystem current => Object.FindObjectsOfType<EventSystem>().FirstOrDefault(e => e.enabled);
-        public GameObject currentSelectedGameObject { get; set; }
+        public GameObject currentSelectedGameObject { get; }
     }
 }

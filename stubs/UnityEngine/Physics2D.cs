@@ -37,9 +37,9 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1;
 
-        public void AddForce(Vector2 force) => velocity += force * (Time.fixedDeltaTime / mass);
+        // The mass is 1.
+        public void AddForce(Vector2 force) => velocity += force * Time.fixedDeltaTime;
     }
 
     public struct RaycastHit2D
@@ -99,7 +99,7 @@ namespace UnityEngine
         // or above, that did not overlap on the last step gets OnTriggerEnter2D on both objects.
         internal static void Contacts()
         {
-            Collider2D[] all = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToArray();
+            Collider2D[] all = Colliders(~0).ToArray();
             var now = new HashSet<(int, int)>();
             var entered = new List<(Collider2D, Collider2D)>();
             foreach (Collider2D a in Object.FindObjectsOfType<Rigidbody2D>().SelectMany(r => r.GetComponentsInChildren<Collider2D>()).Where(c => c.enabled))
