@@ -87,7 +87,8 @@ public static class Program
     }
 
     // The screen: the scene, the player's figures, the objects in the camera's view (an
-    // orthographic size of 5 on 800x480) and the active UI elements.
+    // orthographic size of 5 on 800x480; the player with its velocity while it has one), the
+    // sounds played since the last show and the active UI elements.
     public static string Show()
     {
         var s = new System.Text.StringBuilder("scene " + SceneManager.GetActiveScene().buildIndex + "\n");
@@ -104,7 +105,9 @@ public static class Program
                 if (Seen(go) && (t.parent == null || !Seen(t.parent.gameObject)) && go.tag != "Ground" && InView(t.position))
                 {
                     var text = go.GetComponent<TextMesh>();
-                    s.Append($"{go.name} {t.position}{(text != null ? " \"" + text.text + "\"" : "")}\n");
+                    var body = go.GetComponent<Rigidbody2D>();
+                    s.Append($"{go.name} {t.position}{(text != null ? " \"" + text.text + "\"" : "")}"
+                        + (go.name == "Player" && body.velocity.magnitude > 0 ? " velocity " + body.velocity : "") + "\n");
                 }
             }
             GameObject ground = GameObject.Find("Ground");
@@ -112,6 +115,9 @@ public static class Program
                 s.Append("dug out:" + string.Concat(Enumerable.Range(0, ground.transform.childCount).Select(i => ground.transform.GetChild(i))
                     .Where(b => !b.gameObject.activeSelf && InView(b.position)).Select(b => " " + (Vector2)b.position)) + "\n");
         }
+        if (AudioSource.played.Count > 0)
+            s.Append("sounds: " + string.Join(" ", AudioSource.played.Select(c => c.name)) + "\n");
+        AudioSource.played.Clear();
         foreach (Behaviour ui in Object.FindObjectsOfType<Behaviour>())
         {
             if (!ui.enabled) continue;

@@ -216,7 +216,8 @@ public static class Scenes
         playerTorch.ci = ci;
         pause.Menus = new[]
         {
-            Make("PauseMenu", canvas), Make("Recipes", canvas), Make("Panel2", canvas), Make("Panel3", canvas), Make("Bag", canvas)
+            Ui<Image>("PauseMenu", canvas).gameObject, Ui<Image>("Recipes", canvas).gameObject, Ui<Image>("Panel2", canvas).gameObject,
+            Ui<Image>("Panel3", canvas).gameObject, Ui<Image>("Bag", canvas).gameObject
         };
         foreach (GameObject menu in pause.Menus) menu.SetActive(false);
         playerTorch.recList = pause.Menus[1].AddComponent<RecipiesList>();

@@ -116,6 +116,7 @@ public class BotsSpaun : MonoBehaviour
     public void Load(string scenIDstr)
     {
         int countEnemy = PlayerPrefs.GetInt(scenIDstr + "curCountEnemy");
+        currentEnemySpawn = countEnemy;
 
         for (int i = 0; i < countEnemy; i++)
         {

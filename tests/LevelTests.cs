@@ -48,15 +48,17 @@ public class LevelTests : Level
     [Fact]
     public void JumpingPushesUpOnlyFromTheGround()
     {
-        var body = Player.GetComponent<Rigidbody2D>();
         Run("send Player StartJump", "wait 0.1");
-        Assert.True(body.velocity.y > 0);
-        Assert.Equal("Jump", Player.GetComponent<AudioSource>().played.Last().name);
+        string shown = Program.Show();
+        Assert.Contains("Player (0, -2, 0) velocity (0, 8)\n", shown);
+        Assert.Contains("sounds: Jump\n", shown);
 
-        body.velocity = Vector2.zero;
+        Player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         Player.position = new Vector3(0, 1, 0);
         Run("send Player StartJump", "wait 0.1");
-        Assert.Equal(0, body.velocity.y);
+        shown = Program.Show();
+        Assert.Contains("Player (0, 1, 0)\n", shown);
+        Assert.DoesNotContain("sounds:", shown);
     }
 
     [Fact]
@@ -220,7 +222,7 @@ public class LevelTests : Level
             Run("wait 30.6");
             Assert.Equal(0, PlayerState.GetHealth());
             Assert.False(Cam<CameraFolow>().enabled);
-            Assert.Equal("Death", Player.GetComponent<AudioSource>().played.Last().name);
+            Assert.Equal("Death", AudioSource.played.Last().name);
             Run("wait 1.1");
         }
         finally
@@ -303,6 +305,7 @@ public class LevelTests : Level
         Run("send Camera Paused 0", "send Player Move 1", "wait 40");
         Assert.True(Cam<Pause>().GetPause());
         Assert.True(menu.activeSelf);
+        Assert.Contains("[PauseMenu]", Program.Show());
         Assert.Equal(0, Player.position.x);
         Assert.Equal(time, timer.GetTime());
         Assert.Equal(10, PlayerState.GetFood());
@@ -310,7 +313,7 @@ public class LevelTests : Level
         Assert.Empty(Object.FindObjectsOfType<PickedObject>());
 
         Run("send Camera Paused 0", "wait 1");
-        Assert.False(menu.activeSelf);
+        Assert.DoesNotContain("[PauseMenu]", Program.Show());
         Assert.Equal(5, Player.position.x, 1);
     }
 
@@ -359,5 +362,10 @@ public class LevelTests : Level
         Assert.Equal(1, Cam<EnviropmentSpaun>().Ground.Cast<Transform>().Count(b => !b.gameObject.activeSelf));
         Assert.True(Any<PlayerTorch>().gameObject.activeSelf);
         Assert.True(Any<PlayerTorch>().TorchButton.activeSelf);
+
+        // The loaded enemies count toward the cap.
+        Cam<BotsSpaun>().maxEnemySpawned = 1;
+        Run("wait 2.1");
+        Assert.Equal(1, Cam<BotsSpaun>().PlaceToSpawn.childCount);
     }
 }

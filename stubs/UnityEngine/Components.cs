@@ -140,7 +140,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        [NonSerialized] public List<AudioClip> played = new List<AudioClip>();
+        // The clips played on every AudioSource, in the order played.
+        public static List<AudioClip> played = new List<AudioClip>();
 
         public void Play() => played.Add(clip);
     }
