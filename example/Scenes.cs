@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -214,12 +215,7 @@ public static class Scenes
         playerTorch.TorchButton = torchButton.gameObject;
         playerTorch.lifeTimeSlider = Ui<Slider>("TorchSlider", torchButton.transform);
         playerTorch.ci = ci;
-        pause.Menus = new[]
-        {
-            Ui<Image>("PauseMenu", canvas).gameObject, Ui<Image>("Recipes", canvas).gameObject, Ui<Image>("Panel2", canvas).gameObject,
-            Ui<Image>("Panel3", canvas).gameObject, Ui<Image>("Bag", canvas).gameObject
-        };
-        foreach (GameObject menu in pause.Menus) menu.SetActive(false);
+        pause.Menus = new[] { "PauseMenu", "Recipes", "Panel2", "Panel3", "Bag" }.Select(n => Ui<Image>(n, canvas, false).gameObject).ToArray();
         playerTorch.recList = pause.Menus[1].AddComponent<RecipiesList>();
         Ui<Recipie>("TorchRecipe", pause.Menus[1].transform).gameObject.AddComponent<Button>();
         var bag = pause.Menus[4].AddComponent<Bag>();
