@@ -116,8 +116,8 @@ public class PlayerDig : MonoBehaviour
             // Resources are not damaged while build mode is enabled.
             if (!pb.enabled)
             {
-                ci.Change(1);
                 ph.Dig(instrID);
+                ci.Change(1);
                 ResConnection rc = transform.GetComponent<ResConnection>();
                 if (rc != null)
                 {

@@ -124,14 +124,14 @@ public class PlayerHit : MonoBehaviour
                     }
                 }
 
-                // hits[0] always goes to Damaged. Later rays are skipped only when they hit the
-                // same transform as hits[0]. Empty hits have a null transform and Damaged ignores
+                // hits[0] always goes to Damaged. Later rays are skipped when they hit the same
+                // transform as an earlier ray. Empty hits have a null transform and Damaged ignores
                 // them.
                 Damaged(hits[0]);
 
                 for (int j = 1; j < hits.Length; j++)
                 {
-                    if (hits[j].transform != null && hits[j].transform.Equals(hits[0].transform))
+                    if (hits[j].transform != null && System.Array.FindIndex(hits, 0, j, h => hits[j].transform.Equals(h.transform)) >= 0)
                         continue;
                     Damaged(hits[j]);
                 }

@@ -74,7 +74,7 @@ public class PlayerState : MonoBehaviour
     void Update()
     {
         if (!pause.GetPause())
-            t += Time.fixedDeltaTime;
+            t += Time.deltaTime;
 
         // Every time t reaches 1, timer counts one tick.
         if(t >= 1)

@@ -93,6 +93,12 @@ public class LevelTests : Level
         Assert.True(enemy == null);
         Run("wait 3");
         Assert.Single(Clones("Enemy"));
+
+        // An enemy above the player is reached by the forward-up and the up ray, but struck once.
+        Run("send Player Move 1", "send Player Move 0");
+        enemy = Object.Instantiate(Cam<BotsSpaun>().enemys[0], Player.position + new Vector3(1.2f, 0.5f, 0), Quaternion.identity);
+        Run("send PlayerHit StartHit", "wait 0.02", "send PlayerHit StopHit");
+        Assert.Equal(4, enemy.GetComponent<EnemyHealth>().GetHealth());
     }
 
     [Fact]

@@ -60,6 +60,8 @@ public class MenuTests : Level
         Program.Start(0);
         Assert.True(Ui("NewGame2").activeSelf && Ui("NewGame3").activeSelf);
         Assert.Equal(1, Ui("Level3").GetComponent<Image>().color.g);
+        Program.Start(0);
+        Assert.True(Ui("NewGame2").activeSelf && Ui("NewGame3").activeSelf);
     }
 
     [Fact]
