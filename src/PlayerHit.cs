@@ -117,10 +117,10 @@ public class PlayerHit : MonoBehaviour
                 if (i == 2)
                 {
                     layerMask = 1 << 8;
-                    RaycastHit2D roboticArmHit = Physics2D.Raycast(transform.position, Vector2.right * (pm.isTurnLeft ? -1 : 1), 1, layerMask);
-                    if (roboticArmHit.transform != null)
+                    RaycastHit2D groundHit = Physics2D.Raycast(transform.position, Vector2.right * (pm.isTurnLeft ? -1 : 1), 1, layerMask);
+                    if (groundHit.transform != null)
                     {
-                        pd.TakeDamage(roboticArmHit.point.x - transform.position.x, layerMask, roboticArmHit.transform);
+                        pd.TakeDamage(groundHit.point.x - transform.position.x, layerMask, groundHit.transform);
                     }
                 }
 
