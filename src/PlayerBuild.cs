@@ -73,13 +73,13 @@ public class PlayerBuild : MonoBehaviour
                 {
                     int mask = (1 << 13);
                     mask = ~(mask);
-                    int isSpawned;
+                    int depthMask;
                     // A block with depth above 0 is also blocked by layer 0; otherwise it is
                     // blocked by layer 2.
                     if(buildObject.GetComponent<BuildDepth>().Depth > 0)
-                        isSpawned = (1 << 0);
+                        depthMask = (1 << 0);
                     else
-                        isSpawned = (1 << 2);
+                        depthMask = (1 << 2);
 
                     // Any overlap on these layers cancels the placement. The box is shrunk by 0.1
                     // so touching neighbours don't count.
@@ -88,7 +88,7 @@ public class PlayerBuild : MonoBehaviour
                         0f,
                         Vector2.zero,
                         0,
-                        7937 | isSpawned);
+                        7937 | depthMask);
 
                     if (hit2.transform != null)
                     {
