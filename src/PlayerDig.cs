@@ -80,7 +80,7 @@ public class PlayerDig : MonoBehaviour
         
     }
 
-    public void TakeDamage(float x, int mask, Transform transform)
+    public void TakeDamage(float x, int mask, Transform target)
     {
         Turn(x);
         int instrID = PlayerState.GetInstrument();
@@ -90,7 +90,7 @@ public class PlayerDig : MonoBehaviour
             
             ph.Dig(instrID);
 
-            DigedObject dO = transform.GetComponent<DigedObject>();
+            DigedObject dO = target.GetComponent<DigedObject>();
             if (dO != null)
             {
                 dO.AddHealth(-1);
@@ -100,12 +100,12 @@ public class PlayerDig : MonoBehaviour
             // about 0.22, and health 0 gives alpha 1.
             float tmpF = dO.GetHealth() * 200 / 4;
             marker.color = new Color(1, 1, 0, 1-tmpF/255);
-            marker.rectTransform.anchoredPosition = transform.position;
+            marker.rectTransform.anchoredPosition = target.position;
             if (dO.GetHealth() <= 0)
             {
                 // Once health reaches 0, the block is flagged by its exact position so the flag is
                 // kept in the save.
-                es.SetGroundDelete(transform.position);
+                es.SetGroundDelete(target.position);
                 marker.enabled = false;
             }
 
@@ -118,7 +118,7 @@ public class PlayerDig : MonoBehaviour
             {
                 ph.Dig(instrID);
                 ci.Change(1);
-                ResConnection rc = transform.GetComponent<ResConnection>();
+                ResConnection rc = target.GetComponent<ResConnection>();
                 if (rc != null)
                 {
                     rc.TakeDamage();
